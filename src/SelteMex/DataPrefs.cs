@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace SelteMex
+{
+	/// <summary>
+	/// DataPrefs class implementation
+	/// </summary>
+	public class DataPrefs
+	{
+	}
+}

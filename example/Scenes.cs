@@ -88,9 +88,10 @@ public static class Scenes
 		setup.timeText = Obj ("timeText").AddComponent<TextMesh> ();
 		setup.levelText = Obj ("levelText").AddComponent<TextMesh> ();
 		setup.healthBar = Obj ("healthBar");
-		setup.race = Box ("GasPad", 730, 80, 0, 80);
-		setup.brake = Box ("BreakPad", 620, 80, 0, 80);
-		setup.gear = Box ("GearPad", 720, 300, 0, 80);
+		// CarController.Start moves the pads to their places from the screen's right edge.
+		setup.race = Box ("GasPad", 0, 80, 0, 80);
+		setup.brake = Box ("BreakPad", 0, 80, 0, 80);
+		setup.gear = Box ("GearPad", 0, 300, 0, 80);
 		setup.joyStick = Obj ("MoveJoystick", 100, 100, active: false);
 		setup.miniMapCamera = Obj ("MipMapCamera", 0, 100, 0);
 		setup.miniMapCamera.AddComponent<Camera> ();

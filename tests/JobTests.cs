@@ -186,6 +186,7 @@ public class JobTests : GameTest
 	public void TheGasPadDrivesTheRearWheels ()
 	{
 		Play (1);
+		Assert.Equal (730, Obj ("GasPad").transform.position.x);
 		Run ("down 730 80", "wait 0.2");
 		Assert.Equal (600, Get<WheelCollider> ("WheelRL").motorTorque);
 		Assert.Equal (600, Get<WheelCollider> ("WheelRR").motorTorque);

@@ -33,7 +33,7 @@ namespace UnityEngine
 			Load (0);
 		}
 
-		public static string SceneName (int index)
+		internal static string SceneName (int index)
 		{
 			return index >= 0 && index < scenes.Count ? scenes [index].Key : null;
 		}

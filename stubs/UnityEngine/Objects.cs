@@ -127,7 +127,12 @@ namespace UnityEngine
 		{
 			MethodInfo m = GetType ().GetMethod (message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 			if (m == null) return false;
-			m.Invoke (this, m.GetParameters ().Length == 0 ? null : new[] { value });
+			try {
+				m.Invoke (this, m.GetParameters ().Length == 0 ? null : new[] { value });
+			} catch (TargetInvocationException e) {
+				// As in the engine, a script's exception is logged and the frame goes on.
+				Debug.Log (e.InnerException);
+			}
 			return true;
 		}
 

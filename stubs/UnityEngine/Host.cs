@@ -92,7 +92,7 @@ namespace UnityEngine
 		{
 			foreach (GameObject o in objects.ToArray ())
 				foreach (MonoBehaviour b in o.GetComponents<MonoBehaviour> ())
-					if (o.active && b.enabled && objects.Contains (o) && which (b)) call (b);
+					if (o.active && b.enabled && which (b)) call (b);
 		}
 
 		public static void Key (KeyCode key, bool down)
@@ -143,7 +143,7 @@ namespace UnityEngine
 			WaitForSeconds wait = c.routine.Current as WaitForSeconds;
 			c.resumeAt = clock + (wait == null ? 0 : wait.seconds);
 			c.frame = frame;
-			if (c.owner.gameObject.active && objects.Contains (c.owner.gameObject)) coroutines.Add (c);
+			if (c.owner.gameObject.active) coroutines.Add (c);
 		}
 
 		internal static void StopCoroutines (GameObject o)

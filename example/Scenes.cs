@@ -118,6 +118,7 @@ public static class Scenes
 		car.gearForward = car.GearPad.GetComponent<SpriteRenderer> ().sprite = new Sprite { name = "gearForward" };
 		car.gearReverse = new Sprite { name = "gearReverse" };
 		car.hornButton = Box ("Horn", 520, 80, 0, 60);
+		car.hornSound = new AudioClip { name = "horn" };
 		car.hcamera = hud;
 		car.enginePower = 1000;
 		car.maxSpeed = 60;

@@ -26,7 +26,7 @@ public class AmbPlay : MonoBehaviour {
         {
             GameObject.Find("MainCamera").GetComponent<GameSetup>().isCrashed = true;
         }
-        healthBar.fillAmount = currentHealth / 100;
+        healthBar.fillAmount = currentHealth / maxHealth;
     }
     void OnCollisionEnter(Collision colInfo)
     {
@@ -76,8 +76,8 @@ public class AmbPlay : MonoBehaviour {
     {
         doorOpenBtn.SetActive(false);
         GameObject.Find("DoorOpen").GetComponent<BoxCollider>().enabled = false;
-        door1.animation.CrossFade("door1Open");
-        door2.animation.CrossFade("door2Open");
+        door1.GetComponent<Animation>().CrossFade("door1Open");
+        door2.GetComponent<Animation>().CrossFade("door2Open");
     }
 
     IEnumerator SwitchControlDelay(float time)

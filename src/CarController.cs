@@ -130,6 +130,8 @@ public class CarController : MonoBehaviour {
         carIdle_audio.volume = 1;
         carIdle_audio.loop = true;
         carIdle_audio.PlayDelayed(2);
+        StartTheCar = true;
+        EngineStart = false;
 
         raceUp_audio = transform.gameObject.AddComponent<AudioSource>();
         raceUp_audio.clip = sound_raceUp;
@@ -191,10 +193,14 @@ public class CarController : MonoBehaviour {
 			touchDown = false;
 			if (platform == 0 || platform == 7) {
 				ray=hcamera.ScreenPointToRay(Input.mousePosition);
+				if (Input.GetMouseButtonUp (0)) {
+					apply_gas = false;
+					apply_brakes = false;
+				}
 				if (Physics.Raycast (ray, out hit)) {
 					if (Input.GetMouseButton (0)) {
 						if (hit.collider.gameObject == hornButton && !EngineStart) {
-							audio.PlayOneShot(hornSound);
+							GetComponent<AudioSource>().PlayOneShot(hornSound);
 						}
 						if( hit.collider.gameObject == GasPad ){
 							Debug.Log(hit.collider.gameObject.name);
@@ -284,7 +290,7 @@ public class CarController : MonoBehaviour {
                         if (touch.phase == TouchPhase.Began)
                         {
 							if (hit.collider.gameObject == hornButton && StartTheCar) {
-							audio.PlayOneShot(hornSound);
+							GetComponent<AudioSource>().PlayOneShot(hornSound);
 						}
                             if (hit.collider.gameObject == GasPad)
                             {
@@ -386,7 +392,7 @@ public class CarController : MonoBehaviour {
 		    if (apply_gas)
 		    {
                 br.localRotation = Quaternion.Euler(30, 0, 0);
-		        if (currentSpeed <= maxSpeed)
+		        if (Mathf.Abs(currentSpeed) <= maxSpeed)
 		        {
 		            if (isForwardGear)
 		            {
@@ -424,6 +430,8 @@ public class CarController : MonoBehaviour {
                 GetCollider(1).brakeTorque = brake;
                 GetCollider(2).brakeTorque = brake;
                 GetCollider(3).brakeTorque = brake;
+                GetCollider(0).motorTorque = 0;
+                GetCollider(1).motorTorque = 0;
                 GetCollider(2).motorTorque = 0;
                 GetCollider(3).motorTorque = 0;
             }
@@ -431,8 +439,8 @@ public class CarController : MonoBehaviour {
             {
                 GetCollider(0).brakeTorque = 0;
                 GetCollider(1).brakeTorque = 0;
-                GetCollider(2).brakeTorque = 0;
-                GetCollider(3).brakeTorque = 0;
+                GetCollider(2).brakeTorque = apply_gas ? 0 : deacclerationSpeed;
+                GetCollider(3).brakeTorque = apply_gas ? 0 : deacclerationSpeed;
                 GetCollider(2).motorTorque = power;
                 GetCollider(3).motorTorque = power;
 
@@ -494,6 +502,8 @@ public class CarController : MonoBehaviour {
         GetCollider (1).brakeTorque = GetComponent<Rigidbody>().mass*0.01f;
         GetCollider (2).brakeTorque = GetComponent<Rigidbody>().mass*0.01f;
         GetCollider (3).brakeTorque = GetComponent<Rigidbody>().mass*0.01f;
+		GetCollider (0).motorTorque = 0;
+		GetCollider (1).motorTorque = 0;
 		GetCollider (2).motorTorque = 0;
 		GetCollider (3).motorTorque = 0;
     }

@@ -32,7 +32,8 @@ public class GameSetup : PELDERIXNetworkHandlerDelegate {
 	void Update ()
     {
         Debug.Log("Detination" + destinationCount);
-        timePassed -= Time.deltaTime;
+        if (!pauseActive)
+            timePassed -= Time.deltaTime;
 		timeText.text = Mathf.Round (timePassed).ToString("000") + "/"+maxTime.ToString("000");
 		levelText.text = "Level " + (Application.loadedLevel - 1);
 
@@ -149,6 +150,7 @@ public class GameSetup : PELDERIXNetworkHandlerDelegate {
             {
                 PlayerPrefs.SetInt ("LevelOpen", Application.loadedLevel);
             }
+            PlayerPrefs.SetInt("level" + (Application.loadedLevel - 1).ToString("00"), 1);
         }
     }
 

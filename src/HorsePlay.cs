@@ -44,7 +44,7 @@ public class HorsePlay : MonoBehaviour {
 		{
 			horse [reachCount].transform.position = parkedHorse [reachCount].transform.position;
 			arrow[reachCount].SetActive(false);
-			horse [reachCount].animation.CrossFade ("Idle03");
+			horse [reachCount].GetComponent<Animation> ().CrossFade ("Idle03");
 			if(Application.loadedLevelName == "level3" || Application.loadedLevelName == "level1")
 			{
 				if(gameObject.name == "Horse3")

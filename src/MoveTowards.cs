@@ -17,7 +17,7 @@ public class MoveTowards : MonoBehaviour {
 
 		pointCount = 0;
 		// Needs an Animation component with a clip named "Tarsus".
-		animation.CrossFade("Tarsus");
+		GetComponent<Animation>().CrossFade("Tarsus");
 	}
 
 	// Update is called once per frame

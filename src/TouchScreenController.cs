@@ -41,6 +41,7 @@ public class TouchScreenController : MonoBehaviour {
 	[HideInInspector] public Vector3 positionDif;
 	
 	private Vector3 lastRotation;
+	private Vector3 lastPosition;
 	private Vector3 localCameraPositionTemp;
 	
 	private Quaternion localCameraRotationTemp;
@@ -124,9 +125,10 @@ public class TouchScreenController : MonoBehaviour {
 		breathHolderVal += (breathHolderValtarget - breathHolderVal) / 10f;
 		
 		rotationDif = PlayerCamera.transform.rotation.eulerAngles - lastRotation;
-		positionDif = PlayerCamera.transform.localPosition - positionDif;
+		positionDif = PlayerCamera.transform.localPosition - lastPosition;
 		
 		lastRotation = PlayerCamera.transform.rotation.eulerAngles;
+		lastPosition = PlayerCamera.transform.localPosition;
 	}
 
 	public void Holdbreath(float val) 

@@ -82,6 +82,8 @@ public class JobTests : GameTest
 		Assert.True (Active ("missionStatementDialogue"));
 		Assert.Equal ("300/300", Get<TextMesh> ("timeText").text);
 		Assert.Equal ("Level 1", Get<TextMesh> ("levelText").text);
+		Run ("wait 5");
+		Assert.Equal ("300/300", Get<TextMesh> ("timeText").text);
 		Run ("press MainCamera btn_Play", "wait 1.9");
 		Assert.False (Active ("missionStatementDialogue"));
 		Assert.True (Active ("startCallDialogue"));
@@ -98,6 +100,7 @@ public class JobTests : GameTest
 		Run ("wait 0.1");
 		Assert.True (Active ("successDialogue"));
 		Assert.Equal (2, PlayerPrefs.GetInt ("LevelOpen"));
+		Assert.Equal (1, PlayerPrefs.GetInt ("level01"));
 		Assert.Equal (1, Logged ("TenlogixAds.getInterestitial GamePlay1"));
 		Assert.Equal (1, Logged ("TenlogixAds.getInterestitial Pause"));
 		Assert.Equal (1, Logged ("TenlogixAds.getInterestitial GamePlay"));
@@ -194,6 +197,9 @@ public class JobTests : GameTest
 		Assert.True (Car.carIdle_audio.pitch > 1.1f);
 		Run ("up", "wait 0.1");
 		Assert.Equal (0, Get<WheelCollider> ("WheelRL").motorTorque);
+		Assert.Equal (30, Get<WheelCollider> ("WheelRL").brakeTorque);
+		Run ("tap Horn");
+		Assert.Equal (1, Logged ("PlayOneShot horn"));
 	}
 
 	[Fact]
@@ -246,6 +252,10 @@ public class JobTests : GameTest
 		Assert.Equal (30, Obj ("View").transform.eulerAngles.y, 2);
 		Assert.Equal (30, Obj ("ViewCamera").transform.eulerAngles.y, 2);
 		Assert.Contains (new Rect (250, 150, 300, 200), Host.drawn);
+		Run ("wait 0");
+		Assert.Equal (Vector3.zero, Get<TouchScreenController> ("View").positionDif);
+		Run ("wait 0");
+		Assert.Equal (Vector3.zero, Get<TouchScreenController> ("View").positionDif);
 	}
 
 	class Buyer : MonoBehaviour, IinAppPurchaseEvents

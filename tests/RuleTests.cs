@@ -155,16 +155,18 @@ public class RuleTests : GameTest
 	}
 
 	[Fact]
-	public void FourWheelDriveFromItsSavedFlagDrivesTheFrontWheels ()
+	public void FourWheelDriveFromItsSavedFlagDrivesTheFrontWheelsUntilPaused ()
 	{
 		Run ("pref fourwheeldrive 1");
 		Play (1);
 		Run ("down 730 80");
 		Assert.Equal (600, Get<WheelCollider> ("WheelFL").motorTorque);
+		Car.Pause (true);
+		Assert.Equal (0, Get<WheelCollider> ("WheelFL").motorTorque);
 	}
 
 	[Fact]
-	public void TheWheelsSpinFromTheirRpmAndThereIsNoPowerAboveMaxSpeed ()
+	public void TheWheelsSpinFromTheirRpmAndThereIsNoPowerAboveMaxSpeedEitherWay ()
 	{
 		Play (1);
 		Get<WheelCollider> ("WheelRR").rpm = 500;
@@ -172,6 +174,9 @@ public class RuleTests : GameTest
 		Assert.Equal (72, Car.currentSpeed);
 		Assert.Equal (50, Obj ("TyreRR").transform.eulerAngles.x, 2);
 		Run ("wait 0");
+		Assert.Equal (0, Get<WheelCollider> ("WheelRR").motorTorque);
+		Get<WheelCollider> ("WheelRR").rpm = -500;
+		Run ("up", "tap GearPad", "down 730 80");
 		Assert.Equal (0, Get<WheelCollider> ("WheelRR").motorTorque);
 	}
 

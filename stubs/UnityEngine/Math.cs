@@ -186,6 +186,7 @@ namespace UnityEngine
 		public const float Deg2Rad = (float)(Math.PI / 180), Rad2Deg = (float)(180 / Math.PI);
 
 		public static float Round (float f) { return (float)Math.Round (f); }
+		public static float Abs (float f) { return Math.Abs (f); }
 		public static float Clamp (float value, float min, float max) { return value < min ? min : value > max ? max : value; }
 		public static float Cos (float f) { return (float)Math.Cos (f); }
 		public static float Sin (float f) { return (float)Math.Sin (f); }

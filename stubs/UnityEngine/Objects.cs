@@ -28,7 +28,6 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get { return GetComponent<Transform> (); } }
-		public Animation animation { get { return GetComponent<Animation> (); } }
 		public bool activeSelf { get { return active; } }
 
 		public void SetActive (bool value)
@@ -89,8 +88,6 @@ namespace UnityEngine
 		public Transform transform { get { return gameObject.transform; } }
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
-		public Animation animation { get { return gameObject.animation; } }
-		public AudioSource audio { get { return GetComponent<AudioSource> (); } }
 
 		public T GetComponent<T> ()
 		{

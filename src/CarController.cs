@@ -47,7 +47,7 @@ public class CarController : MonoBehaviour {
     private bool reachedMaxRotation = false;
     private bool isMouseUp = false;
     private bool isCollisionEnable = true;
-    private int platform;
+    private RuntimePlatform platform;
     RaycastHit hitt;
     public int i;
     RaycastHit hit, hit2;
@@ -98,7 +98,7 @@ public class CarController : MonoBehaviour {
 		isjoystickup = true;
 		apply_gas=false;
 		apply_brakes=false;
-        platform = (int)Application.platform;
+        platform = Application.platform;
         carscript = (CarController)transform.GetComponent("CarController");
         flag = false;
 		Vector3 temppos,temppos1;
@@ -181,7 +181,7 @@ public class CarController : MonoBehaviour {
             int touchCount = Input.touchCount;
             if (touchCount == 0)
             {
-                if (platform == 11 || platform == 8)
+                if (platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer)
                 {
                     power = 0;
                     brake = 0;
@@ -191,7 +191,7 @@ public class CarController : MonoBehaviour {
             }
 
 			touchDown = false;
-			if (platform == 0 || platform == 7) {
+			if (platform == RuntimePlatform.OSXEditor || platform == RuntimePlatform.WindowsEditor) {
 				ray=hcamera.ScreenPointToRay(Input.mousePosition);
 				if (Input.GetMouseButtonUp (0)) {
 					apply_gas = false;

@@ -99,26 +99,23 @@ public class CarController : MonoBehaviour {
 		apply_gas=false;
 		apply_brakes=false;
         platform = Application.platform;
-        carscript = (CarController)transform.GetComponent("CarController");
+        carscript = GetComponent<CarController>();
         flag = false;
-		Vector3 temppos,temppos1;
+		Vector3 temppos;
 		temppos = hcamera.WorldToScreenPoint(GasPad.transform.position);
 		temppos.x = Screen.width-Utils.getX(70);
-        temppos1 = hcamera.ScreenToWorldPoint(temppos);
-        GasPad.transform.position=temppos1;
+        GasPad.transform.position=hcamera.ScreenToWorldPoint(temppos);
 
 		temppos = hcamera.WorldToScreenPoint(BreakPad.transform.position);
 		temppos.x = Screen.width-Utils.getX(180);
-        temppos1 = hcamera.ScreenToWorldPoint(temppos);
-        BreakPad.transform.position=temppos1;
+        BreakPad.transform.position=hcamera.ScreenToWorldPoint(temppos);
 
 		temppos = hcamera.WorldToScreenPoint(GearPad.transform.position);
 		temppos.x = Screen.width-Utils.getX(80);
-        temppos1 = hcamera.ScreenToWorldPoint(temppos);
-        GearPad.transform.position=temppos1;
+        GearPad.transform.position=hcamera.ScreenToWorldPoint(temppos);
 
         divider = 270f/PlayerPrefs.GetInt("steer",15);
-        isFourWheelDrive = PlayerPrefs.GetInt("fourwheeldrive") == 1 ? true : false;
+        isFourWheelDrive = PlayerPrefs.GetInt("fourwheeldrive") == 1;
         sound_carIdle = Resources.Load("Sounds/Car Idle", typeof(AudioClip)) as AudioClip;
         sound_raceUp = Resources.Load("Sounds/Car RaceUp", typeof(AudioClip)) as AudioClip;
         handleTexture = Resources.Load("handle",typeof(Texture2D)) as Texture2D;
@@ -420,7 +417,7 @@ public class CarController : MonoBehaviour {
                 brake = GetComponent<Rigidbody>().mass * 0.003f;
             }
 
-            power = power * enginePower * 1;
+            power = power * enginePower;
             GetCollider (0).steerAngle = steer;
             GetCollider (1).steerAngle = steer;
 

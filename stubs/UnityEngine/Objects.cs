@@ -57,11 +57,6 @@ namespace UnityEngine
 			return components.OfType<T> ().FirstOrDefault ();
 		}
 
-		public Component GetComponent (string type)
-		{
-			return components.FirstOrDefault (c => c.GetType ().Name == type);
-		}
-
 		public T[] GetComponents<T> ()
 		{
 			return components.OfType<T> ().ToArray ();
@@ -92,11 +87,6 @@ namespace UnityEngine
 		public T GetComponent<T> ()
 		{
 			return gameObject.GetComponent<T> ();
-		}
-
-		public Component GetComponent (string type)
-		{
-			return gameObject.GetComponent (type);
 		}
 	}
 

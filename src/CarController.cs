@@ -147,8 +147,8 @@ public class CarController : MonoBehaviour {
         soundPlay = true;
     }
 
-    public void isGameStarted(bool temp){
-        isGameStart = temp;
+    public void isGameStarted(bool started){
+        isGameStart = started;
     }
 
     public void Default() {
@@ -166,10 +166,10 @@ public class CarController : MonoBehaviour {
 
 
             		GetComponent<Rigidbody>().centerOfMass = Center_of_Mass;
-			Transform br = GasPad.transform;
-			Transform bl = BreakPad.transform;
-		    br.localRotation = Quaternion.Euler(0, 0, 0);
-            bl.localRotation = Quaternion.Euler(0, 0, 0);
+			Transform gasPadTransform = GasPad.transform;
+			Transform brakePadTransform = BreakPad.transform;
+		    gasPadTransform.localRotation = Quaternion.Euler(0, 0, 0);
+            brakePadTransform.localRotation = Quaternion.Euler(0, 0, 0);
 			power = 0;
 			brake = 0;
             int j=0;
@@ -388,7 +388,7 @@ public class CarController : MonoBehaviour {
 			
 		    if (apply_gas)
 		    {
-                br.localRotation = Quaternion.Euler(30, 0, 0);
+                gasPadTransform.localRotation = Quaternion.Euler(30, 0, 0);
 		        if (Mathf.Abs(currentSpeed) <= maxSpeed)
 		        {
 		            if (isForwardGear)
@@ -412,7 +412,7 @@ public class CarController : MonoBehaviour {
 
             if (apply_brakes)
             {
-            	bl.localRotation = Quaternion.Euler (30, 0, 0);
+            	brakePadTransform.localRotation = Quaternion.Euler (30, 0, 0);
 				GetComponent<Rigidbody> ().centerOfMass = Center_of_Mass_Break;
                 brake = GetComponent<Rigidbody>().mass * 0.003f;
             }

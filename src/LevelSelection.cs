@@ -49,10 +49,10 @@ public class LevelSelection : MonoBehaviour {
 
 		// levels needs at least levelOpen entries. Each one gets its collider on so taps can hit
 		// it, and its sprite renderer off.
-		for(int iOut = 0; iOut < levelOpen; iOut++){
+		for(int i = 0; i < levelOpen; i++){
 
-			levels[iOut].GetComponent<BoxCollider>().enabled = true;
-			levels[iOut].GetComponent<SpriteRenderer>().enabled = false;
+			levels[i].GetComponent<BoxCollider>().enabled = true;
+			levels[i].GetComponent<SpriteRenderer>().enabled = false;
 		}
 
 		check = Physics.Raycast (UIcamera.ScreenPointToRay(Input.mousePosition), out hit);

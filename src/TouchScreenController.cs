@@ -21,8 +21,8 @@ public class TouchScreenController : MonoBehaviour {
 	public TouchScreenVal touchAim;
 	private float rotationX = 0F;
 	private float rotationY = 0F;
-	private float rotationXtemp = 0F;
-	private float rotationYtemp = 0F;
+	private float targetRotationX = 0F;
+	private float targetRotationY = 0F;
 	private float noisedeltaX;
 	private float noisedeltaY;
 	private Vector2 mouseDirection;
@@ -81,36 +81,36 @@ public class TouchScreenController : MonoBehaviour {
 			noisedeltaY = 0;
 		}
 		
-		// The temp values are the targets. breathHolderVal scales only the noise.
-		rotationXtemp += mouseDirection.x * sensitivityX * sensitivityXMult + noisedeltaX * breathHolderVal;
-		rotationYtemp += mouseDirection.y * sensitivityY * sensitivityYMult + noisedeltaY * breathHolderVal;
+		// breathHolderVal scales only the noise.
+		targetRotationX += mouseDirection.x * sensitivityX * sensitivityXMult + noisedeltaX * breathHolderVal;
+		targetRotationY += mouseDirection.y * sensitivityY * sensitivityYMult + noisedeltaY * breathHolderVal;
 		
 		
 		
 		// Each frame covers 1/delayMouse of the gap, so with delayMouse 3 a gap of 30 closes by
 		// 10. delayMouse must not be 0, and a timeScale of 0 freezes the view.
-		rotationX += (rotationXtemp - rotationX) / delayMouse * Time.timeScale;
-		rotationY += (rotationYtemp - rotationY) / delayMouse * Time.timeScale;
+		rotationX += (targetRotationX - rotationX) / delayMouse * Time.timeScale;
+		rotationY += (targetRotationY - rotationY) / delayMouse * Time.timeScale;
 
 		
 		// A full turn resets both the yaw and its target, so smoothing does not swing back.
 		if (rotationX >= 360)
 		{
 			rotationX = 0;
-			rotationXtemp = 0;
+			targetRotationX = 0;
 		}
 		
 		if (rotationX <= -360)
 		{
 			rotationX = 0;
-			rotationXtemp = 0;
+			targetRotationX = 0;
 		}
 
 		
 		rotationX = ClampAngle (rotationX, minimumX, maximumX);
 		rotationY = ClampAngle (rotationY, minimumY, maximumY);
 		// Clamping the pitch target stops it winding past the limits while smoothing catches up.
-		rotationYtemp = ClampAngle (rotationYtemp, minimumY, maximumY);
+		targetRotationY = ClampAngle (targetRotationY, minimumY, maximumY);
 
 		Quaternion xQuaternion = Quaternion.AngleAxis (rotationX, Vector3.up);
 		Quaternion yQuaternion = Quaternion.AngleAxis (rotationY + stunY, Vector3.left);
